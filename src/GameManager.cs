@@ -12,7 +12,7 @@ public class GameManager : MonoBehaviour {
 	void Start () {
 		
 		//set up text callout
-		GameObject newTxt = Instantiate(textCallouts[0], Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject newTxt = Instantiate(textCallouts[0], Vector3.zero, Quaternion.identity);
 		Destroy(newTxt, 3);
 		
 		NewLevel(true);
@@ -47,7 +47,7 @@ public class GameManager : MonoBehaviour {
 		Invoke("SpawnPlayers", 3);
 		
 		//set up text callout
-		GameObject newTxt = Instantiate(textCallouts[1], Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject newTxt = Instantiate(textCallouts[1], Vector3.zero, Quaternion.identity);
 		newTxt.GetComponent<TextMesh>().text = "exponent: " + currentExponent.ToString();
 		Destroy(newTxt, 3);
 	}
